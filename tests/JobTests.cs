@@ -239,7 +239,6 @@ public class JobTests
         talent = NewUser("Talent");
         talent.audition_id = NewAudition(project, "Hero " + Guid.NewGuid()).audition_id;
         talent.ApplyAudition(talent);
-        NewUser("Talent");
         agent.talent_id = talent.user_id;
         agent.agent_id = agent.user_id;
         agent.project_id = project.project_id;
