@@ -42,9 +42,9 @@ def done(token, status, count=0):
     return struct.pack("<BHHQ", token, status, 0, count)
 
 
-def error(message, procedure=""):
+def error(message):
     body = struct.pack("<iBBH", 50000, 1, 16, len(message)) + message.encode("utf-16-le")
-    body += b_varchar("stand-in") + b_varchar(procedure) + struct.pack("<i", 1)
+    body += b_varchar("stand-in") + b_varchar("") + struct.pack("<i", 1)
     return b"\xaa" + struct.pack("<H", len(body)) + body + done(0xFE, 0x02)
 
 
