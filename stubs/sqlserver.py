@@ -102,12 +102,10 @@ def run_rpc(data):
     r.take(r.unpack("<I") - 4)
     name = r.text(r.unpack("<H"))
     r.take(2)
-    params, defaulted = {}, set()
+    params = {}
     while r.pos < len(data):
         key, status, value = read_param(r)
-        if status & 0x02:
-            defaulted.add(key)
-        else:
+        if not status & 0x02:  # a flagged "use the default" value counts as not supplied
             params[key] = value
     body = procedures.get(name.lower())
     if body is None:
