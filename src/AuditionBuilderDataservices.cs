@@ -45,8 +45,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@reg_date", DateTime.Now);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable UserLoginData(AuditionBuilderProperty AP)
@@ -104,8 +110,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@profile_image", AP.profile_image);
         cmd.Parameters.AddWithValue("@uid", AP.user_id);
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetCountries()
@@ -152,8 +164,14 @@ public class AuditionBuilderDataservices
        
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void UploadAudio(AuditionBuilderProperty AP)
@@ -166,8 +184,14 @@ public class AuditionBuilderDataservices
 
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void UploadPhotos(AuditionBuilderProperty AP)
@@ -179,8 +203,14 @@ public class AuditionBuilderDataservices
 
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetPhotosbyUserid(AuditionBuilderProperty AP)
@@ -287,8 +317,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@audio_id", AP.audio_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void SubmitSkills(AuditionBuilderProperty AP)
@@ -304,8 +340,14 @@ public class AuditionBuilderDataservices
 
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetTalentExperiencebyid(int userid)
@@ -339,8 +381,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@exp_id", exp_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void DeleteSkills(int skill_id)
@@ -350,8 +398,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@skill_id", skill_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetAuditionDetails()
@@ -387,8 +441,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@talent_id", AP.user_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetInboxMsg(int userid)
@@ -427,8 +487,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@reg_date", DateTime.Now);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable GetAgents()
@@ -510,8 +576,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@send_date", DateTime.Now);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void SortlistedbyAgent(AuditionBuilderProperty AP)
@@ -523,8 +595,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@project_id", AP.project_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void SortlistedbyDirector(AuditionBuilderProperty AP)
@@ -537,8 +615,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@project_id", AP.project_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable CheckSortlistbyAgent(AuditionBuilderProperty AP)
@@ -617,8 +701,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@project_id", AP.project_id);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public void ChangePasswordUser(AuditionBuilderProperty AP)
@@ -628,8 +718,14 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@UName", AP.user_name);
         cmd.Parameters.AddWithValue("@Password", AP.password);
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 
     public DataTable CheckUserName(AuditionBuilderProperty AP)
@@ -656,7 +752,13 @@ public class AuditionBuilderDataservices
         cmd.Parameters.AddWithValue("@project_desc", AP.project_desc);
 
         con.Open();
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using System.Data.SqlTypes;
 using System.Linq;
 using Xunit;
 
@@ -34,6 +36,7 @@ public class JobTests
             project_name = name, place = "Mumbai", startdate = new DateTime(2027, 1, 10), enddate = new DateTime(2027, 3, 1),
             director_id = director.user_id, project_desc = "A feature film"
         };
+        Assert.Throws<SqlTypeException>(() => project.CreateProject(new AuditionBuilderProperty()));
         project.CreateProject(project);
         project.project_id = (int)project.GetProjectbydirectorid(director.user_id).Rows.Cast<DataRow>()
             .Last(row => (string)row["project_name"] == name)["project_id"];
@@ -55,6 +58,7 @@ public class JobTests
         var ap = NewUser("Talent", register: false);
         Assert.Equal(0, ap.CheckUserName(ap).Rows.Count);
         Assert.Equal(0, ap.CheckEmail(ap).Rows.Count);
+        Assert.Throws<SqlTypeException>(() => ap.RegisterUser(new AuditionBuilderProperty()));
         ap.RegisterUser(ap);
         Assert.Equal(ap.email_id, ap.CheckUserName(ap).Rows[0]["email_id"]);
         Assert.Equal(ap.user_name, ap.CheckEmail(ap).Rows[0]["user_name"]);
@@ -78,6 +82,7 @@ public class JobTests
         var other = NewUser("Talent");
         ap.first_name = "Renamed";
         ap.city_name = "Pune";
+        Assert.Throws<SqlTypeException>(() => ap.UpdateUser(new AuditionBuilderProperty()));
         ap.UpdateUser(ap);
         DataRow row = ap.GetUserDatabyUserid(ap.user_id).Rows[0];
         Assert.Equal("Renamed", row["first_name"]);
@@ -113,6 +118,7 @@ public class JobTests
         other.video_title = "Other reel";
         other.video_path = "videos/other.mp4";
         other.UploadVideo(other);
+        Assert.Throws<SqlException>(() => ap.UploadVideo(new AuditionBuilderProperty()));
         foreach (string title in new[] { "Showreel", "Monologue" })
         {
             ap.video_title = title;
@@ -144,6 +150,7 @@ public class JobTests
     public void DeleteExperienceRemovesOnlyThatOne()
     {
         var ap = NewUser("Talent");
+        Assert.Throws<SqlException>(() => ap.SubmitExperience(new AuditionBuilderProperty()));
         foreach (string title in new[] { "Hamlet", "Macbeth" })
         {
             ap.heading = "Theatre";
@@ -214,6 +221,7 @@ public class JobTests
         var sender = NewUser("Director");
         var receiver = NewUser("Talent");
         string longMessage = new string('x', 5000);
+        Assert.Throws<SqlException>(() => sender.SendMail(sender.user_id, receiver.user_id, null));
         sender.SendMail(sender.user_id, receiver.user_id, "Call back tomorrow");
         sender.SendMail(sender.user_id, receiver.user_id, longMessage);
         DataTable inbox = receiver.GetInboxMsg(receiver.user_id);
